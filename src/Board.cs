@@ -88,8 +88,9 @@ namespace TenXTen
                 {
                     gameState = INITIALIZING;
                 }
-                // A loaded grid ends in WON when move 100 is present, and in PLAYING otherwise.
-                switch (counter)
+                // A loaded grid with no move goes back to choosing a start. Otherwise it ends in WON
+                // when move 100 is present, and in PLAYING otherwise.
+                else switch (counter)
                 {
                     case 100:
                         gameState = WON;

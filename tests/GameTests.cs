@@ -9,8 +9,8 @@ namespace TenXTen.Tests
     public class GameTests
     {
         /// <summary>
-        /// Moves 1..99 fill every cell but the last row's (6,9), which holds move 99, and (9,9),
-        /// three cells to its right, which is the one green target left.
+        /// Moves 1..98 fill every cell but (6,9), which holds move 99, and (9,9), three cells to
+        /// its right, the one green target left.
         /// </summary>
         internal static byte[] GridAtMove99()
         {

@@ -17,15 +17,15 @@ namespace TenXTen.Tests
             Refresh();
         }
 
-        static object Field(object owner, string name)
+        static FieldInfo Field(string name)
         {
-            return typeof(frmGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            return typeof(frmGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
         }
 
         public Board Board
         {
-            get { return (Board)Field(this, "board"); }
-            set { typeof(frmGame).GetField("board", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, value); }
+            get { return (Board)Field("board").GetValue(this); }
+            set { Field("board").SetValue(this, value); }
         }
 
         public void Key(Keys key)
@@ -35,8 +35,8 @@ namespace TenXTen.Tests
 
         public void ClickCell(int x, int y)
         {
-            int cellSize = (int)Field(this, "cellSize");
-            int xdisplacement = (int)Field(this, "xdisplacement");
+            int cellSize = (int)Field("cellSize").GetValue(this);
+            int xdisplacement = (int)Field("xdisplacement").GetValue(this);
             OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1,
                 xdisplacement + x * cellSize + cellSize / 2, y * cellSize + cellSize / 2, 0));
         }

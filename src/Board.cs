@@ -84,6 +84,9 @@ namespace TenXTen
                             startcounter++;
                         }
                     }
+                // With no move number yet, moves are counted on from the FULL cells.
+                if (counter == 0)
+                    counter = startcounter;
                 if (counter == startcounter)
                 {
                     gameState = INITIALIZING;

@@ -9,6 +9,15 @@ namespace TenXTen.Tests
         {
             Assert.Equal(Board.INITIALIZING, new Board(0, new Board(0, null).toByteArray()).gameState);
 
+            byte[] blocked = new byte[100];
+            blocked[55] = Board.FULL;
+            var fresh = new Board(0, blocked);
+            Assert.Equal(Board.INITIALIZING, fresh.gameState);
+            Assert.Equal(2, fresh.AddMove(0, 0));
+            fresh.Undo();
+            Assert.Equal(Board.INITIALIZING, fresh.gameState);
+            Assert.Equal(Board.FULL, fresh.getCellState(5, 5));
+
             var played = new Board(0, null);
             played.AddMove(5, 5);
             played.AddMove(8, 5);

@@ -162,9 +162,9 @@ namespace TenXTen
         protected override void OnPaint(PaintEventArgs e)
         {
             int width, height;
-            // These are the outer form size, not the client size.
-            width = Size.Width;
-            height = Size.Height;
+            // The client size, so the grid and the status text stay inside the window.
+            width = ClientSize.Width;
+            height = ClientSize.Height;
 
             // INITIALIZE backgound
             if (offScreen == null)
@@ -188,7 +188,7 @@ namespace TenXTen
             if ((cellSize % 2) == 0) //margin
                 cellSize--;
             // Centres the grid horizontally. For example, (240 - 23 * 10) / 2 = 5 pixels.
-            xdisplacement = (this.Width - cellSize * board.XDIMENSION) / 2;
+            xdisplacement = (width - cellSize * board.XDIMENSION) / 2;
 
             for (int i = 0; i < board.XDIMENSION; i++)
                 for (int j = 0; j < board.YDIMENSION; j++)
@@ -228,7 +228,7 @@ namespace TenXTen
                 0, 0,
                 this.ClientRectangle,
                 GraphicsUnit.Pixel);
-
+            graphics.Dispose();
         }
 
         /// <summary>
@@ -371,8 +371,8 @@ namespace TenXTen
         {
             int x = e.X;
             int y = e.Y;
-            // Converts pixels to a cell index by integer division by the cell size.
-            int xPosition = (x - xdisplacement) / cellSize;
+            // Converts pixels to a cell index, rounding down so a tap left of the grid is off it.
+            int xPosition = (int)Math.Floor((double)(x - xdisplacement) / cellSize);
             int yPosition = (y) / cellSize;
             frmGame_CheckAndMove(xPosition, yPosition);
         }

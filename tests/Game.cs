@@ -33,9 +33,14 @@ namespace TenXTen.Tests
             OnKeyUp(new KeyEventArgs(key));
         }
 
+        public int CellSize
+        {
+            get { return (int)Field("cellSize").GetValue(this); }
+        }
+
         public void ClickCell(int x, int y)
         {
-            int cellSize = (int)Field("cellSize").GetValue(this);
+            int cellSize = CellSize;
             int xdisplacement = (int)Field("xdisplacement").GetValue(this);
             OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1,
                 xdisplacement + x * cellSize + cellSize / 2, y * cellSize + cellSize / 2, 0));

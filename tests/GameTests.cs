@@ -51,6 +51,12 @@ namespace TenXTen.Tests
                     Thread.Sleep(20);
                 }
                 Assert.True(splash.IsDisposed);
+
+                // The grid is sized to the client area, below the menu: min(400 / 10, 200 / 10) = 20,
+                // made odd.
+                game.ClientSize = new System.Drawing.Size(400, 200);
+                game.Refresh();
+                Assert.Equal(19, game.CellSize);
             }
         }
 

@@ -229,6 +229,7 @@ namespace TenXTen
                 this.ClientRectangle,
                 GraphicsUnit.Pixel);
             graphics.Dispose();
+
         }
 
         /// <summary>

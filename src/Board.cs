@@ -69,15 +69,15 @@ namespace TenXTen
                 for (i = 0; i < XDIMENSION; i++)
                     for (j = 0; j < YDIMENSION; j++)
                     {
-                        b = (byte)byteArray[i + j * YDIMENSION];
+                        b = byteArray[i + j * YDIMENSION];
                         boardData[i][j] = b;
                         // The highest move number up to 100 becomes the current position and the
                         // counter.
-                        if ((b <= 100) && (counter < (byte)b))
+                        if ((b <= 100) && (counter < b))
                         {
                             xPosition = i;
                             yPosition = j;
-                            counter = (byte)b;
+                            counter = b;
                         }
                         if (b == FULL)
                         {
@@ -187,7 +187,7 @@ namespace TenXTen
             xPosition = x;
             yPosition = y;
             counter++;
-            boardData[x][y] = (byte)counter;
+            boardData[x][y] = counter;
 
             if ((EmptyMove(x - PERPENDICULARSTEP, y)))
                 boardData[x - PERPENDICULARSTEP][y] = Board.MOVEPOSSIBLE;

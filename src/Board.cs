@@ -259,17 +259,17 @@ namespace TenXTen
                                 if ((EmptyMove(i, j + PERPENDICULARSTEP)))
                                     boardData[i][j + PERPENDICULARSTEP] = Board.MOVEPOSSIBLE;
 
-                                if ((EmptyMove(i - 2, j + 2)))
-                                    boardData[i - 2][j + 2] = Board.MOVEPOSSIBLE;
+                                if ((EmptyMove(i - DIAGONALSTEP, j + DIAGONALSTEP)))
+                                    boardData[i - DIAGONALSTEP][j + DIAGONALSTEP] = Board.MOVEPOSSIBLE;
 
-                                if ((EmptyMove(i - 2, j - 2)))
-                                    boardData[i - 2][j - 2] = Board.MOVEPOSSIBLE;
+                                if ((EmptyMove(i - DIAGONALSTEP, j - DIAGONALSTEP)))
+                                    boardData[i - DIAGONALSTEP][j - DIAGONALSTEP] = Board.MOVEPOSSIBLE;
 
-                                if ((EmptyMove(i + 2, j + 2)))
-                                    boardData[i + 2][j + 2] = Board.MOVEPOSSIBLE;
+                                if ((EmptyMove(i + DIAGONALSTEP, j + DIAGONALSTEP)))
+                                    boardData[i + DIAGONALSTEP][j + DIAGONALSTEP] = Board.MOVEPOSSIBLE;
 
-                                if ((EmptyMove(i + 2, j - 2)))
-                                    boardData[i + 2][j - 2] = Board.MOVEPOSSIBLE;
+                                if ((EmptyMove(i + DIAGONALSTEP, j - DIAGONALSTEP)))
+                                    boardData[i + DIAGONALSTEP][j - DIAGONALSTEP] = Board.MOVEPOSSIBLE;
                             }
                         }
                 }

@@ -179,8 +179,7 @@ namespace TenXTen
                 offScreen = new Bitmap(ClientSize.Width, ClientSize.Height);
             }
 
-            Graphics graphics = Graphics.FromImage(offScreen);
-            Graphics g = graphics;
+            Graphics g = Graphics.FromImage(offScreen);
             g.FillRectangle(brushBackGroundColor, 0, 0, width, height);
             // For example, a width of 240 and a height of 268 give min(24, 26) = 24. That is even,
             // so the cell size becomes 23.
@@ -228,7 +227,7 @@ namespace TenXTen
                 0, 0,
                 this.ClientRectangle,
                 GraphicsUnit.Pixel);
-            graphics.Dispose();
+            g.Dispose();
 
         }
 
@@ -370,11 +369,9 @@ namespace TenXTen
 
         private void frmGame_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            int x = e.X;
-            int y = e.Y;
             // Converts pixels to a cell index, rounding down so a tap left of the grid is off it.
-            int xPosition = (int)Math.Floor((double)(x - xdisplacement) / cellSize);
-            int yPosition = (y) / cellSize;
+            int xPosition = (int)Math.Floor((double)(e.X - xdisplacement) / cellSize);
+            int yPosition = e.Y / cellSize;
             frmGame_CheckAndMove(xPosition, yPosition);
         }
 
